@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GameState
+{
+    Playing, GameOver, Pause, Win, TimeOver,WaitForTips
+}

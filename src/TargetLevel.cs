@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TargetLevel 
+{
+    public int goal;
+    public int angryspeed;
+}
