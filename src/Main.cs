@@ -27,15 +27,6 @@ public class TargetLevel
 	public int onioncp;
 }
 
-public enum GameState
-{
-	Playing,
-	TimeOver,
-	WaitForTips,
-	GameOver,
-	Win	
-}
-
 public enum CharacterType
 {
 	Normal,
