@@ -113,7 +113,7 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 	{
 		// Each press starts its own one-second reset, and tapping a different object clears the
 		// count first. Only two presses on the same object within about a second reach the
-		// Sausage/Cutlete branch.
+		// Sausage/Cutlete/Onion branch.
 		StartCoroutine(DoubleClickCounter());		
 		if (Main._Instance.selectedObject != gameObject)
 		{
@@ -134,6 +134,10 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 			else if (name == "Cutlete")
 			{
 				GameObject.Find("Burgers").GetComponent<Baguettes>().AddCutleteToBurger(gameObject);
+			}
+			else if (name == "Onion")
+			{
+				GameObject.Find("Burgers").GetComponent<Baguettes>().AddOnionToBurger(gameObject);
 			}
 		}
 	}
