@@ -16,7 +16,7 @@ public class Onion : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        GetComponent<UnityEngine.UI.Image>().sprite = onionStatus[onion.GetComponent<Sausage>().currentStatus];
+        SetStatus(onion.GetComponent<Sausage>().currentStatus);
 
         StartCoroutine(Hidding(onion));
     }
