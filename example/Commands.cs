@@ -33,23 +33,22 @@ public static class Commands
 		return go;
 	}
 
-	public static bool Tap(string path)
+	public static void Tap(string path)
 	{
 		GameObject target = Find(path);
-		if (target == null) return false;
+		if (target == null) return;
 		PointerEventData data = new PointerEventData { position = target.transform.position, pressEventCamera = Camera.main };
 		GameObject taken = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
 		Button button = taken == null ? null : taken.GetComponent<Button>();
 		if (button != null && button.enabled && button.onClick != null) button.onClick();
 		Engine.Step();
-		return true;
 	}
 
-	public static bool Drag(string fromPath, string toPath)
+	public static void Drag(string fromPath, string toPath)
 	{
 		GameObject from = Find(fromPath);
 		GameObject to = from == null ? null : Find(toPath);
-		if (to == null) return false;
+		if (to == null) return;
 		PointerEventData data = new PointerEventData { pointerDrag = from, pointerEnter = to, position = to.transform.position };
 		data.delta = to.transform.position - from.transform.position;
 		data.pressEventCamera = Camera.main;
@@ -59,7 +58,6 @@ public static class Commands
 		ExecuteEvents.ExecuteHierarchy<IDropHandler>(to, data, (h, d) => h.OnDrop(d));
 		ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(from, data, (h, d) => h.OnEndDrag(d));
 		Engine.Step();
-		return true;
 	}
 
 	public static void Key(KeyCode key)

@@ -113,7 +113,7 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		public Component AddComponent(Type type)
+		Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
@@ -290,11 +290,7 @@ namespace UnityEngine
 			set { localPosition = (object)parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public int childCount { get { return children.Count; } }
 

@@ -43,41 +43,37 @@ namespace UnityEngine.EventSystems
 		public Camera pressEventCamera;
 	}
 
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerDownHandler : IEventSystemHandler
+	public interface IPointerDownHandler
 	{
 		void OnPointerDown(PointerEventData eventData);
 	}
 
-	public interface IPointerEnterHandler : IEventSystemHandler
+	public interface IPointerEnterHandler
 	{
 		void OnPointerEnter(PointerEventData eventData);
 	}
 
-	public interface IPointerExitHandler : IEventSystemHandler
+	public interface IPointerExitHandler
 	{
 		void OnPointerExit(PointerEventData eventData);
 	}
 
-	public interface IBeginDragHandler : IEventSystemHandler
+	public interface IBeginDragHandler
 	{
 		void OnBeginDrag(PointerEventData eventData);
 	}
 
-	public interface IDragHandler : IEventSystemHandler
+	public interface IDragHandler
 	{
 		void OnDrag(PointerEventData eventData);
 	}
 
-	public interface IEndDragHandler : IEventSystemHandler
+	public interface IEndDragHandler
 	{
 		void OnEndDrag(PointerEventData eventData);
 	}
 
-	public interface IDropHandler : IEventSystemHandler
+	public interface IDropHandler
 	{
 		void OnDrop(PointerEventData eventData);
 	}
