@@ -172,7 +172,7 @@ public class Character : MonoBehaviour, IPointerDownHandler
     private void Feed()
     {
         feeded = true;
-        Smile = Mathf.Clamp(Smile - 1, 0, smiles.Length);
+        smile = Mathf.Clamp(smile - 1, 0, smiles.Length);
         mood.sprite = smiles[Smile];
     }
 
@@ -282,7 +282,6 @@ public class Character : MonoBehaviour, IPointerDownHandler
             if (runOut && stopped) 
             {
                 runOut = false;
-                StartCoroutine(MoveOut());
                 PutTips();
                 yield break;
             }
@@ -307,6 +306,7 @@ public class Character : MonoBehaviour, IPointerDownHandler
         {
             mood.sprite = smiles[Smile];
             yield return new WaitForSeconds(Main._Instance.GetAnrgyTimer());
+            if (!bubble.activeSelf) yield break;
             if (feeded) feeded = false;
             else
             {

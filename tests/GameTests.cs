@@ -203,12 +203,15 @@ public class GameTests
 	public void AFullOrderLeavesATipAndTheCustomerWalksOff()
 	{
 		Character customer = ServeFirstCustomer(8);
+		int smile = customer.Smile;
 		Commands.Wait(0.5f);
 		Assert.False(customer.transform.GetChild(0).Find("Bubble").gameObject.activeSelf);
 		Assert.False(Shown("Baguettes/Baguette"));
 		Assert.InRange(Commands.Find("Tips/Coin").GetComponent<Tips>().amount, 14, 24);
 		Commands.Wait(6);
 		Assert.True(customer != null);
+		Commands.Wait(14);
+		Assert.Equal(smile, customer.Smile);
 	}
 
 	[Fact]
