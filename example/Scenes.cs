@@ -279,7 +279,7 @@ public static class Scenes
 		main.NewIngredient = Pic("NewIngredient", canvas, null, false);
 		main.tipsAlert = Pic("TipsAlert", canvas);
 		main.curtain = Pic("Curtain", canvas, null, false);
-		main.curtain.AddComponent<certain>();
+		main.curtain.AddComponent<Curtain>();
 		Clips(main.curtain, true, new AnimationClip("curtain_open", 1, false, "opened"), new AnimationClip("curtain_close", 1, false, "closed"));
 
 		main.characterPositions = spots;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class certain : MonoBehaviour
+public class Curtain : MonoBehaviour
 {
 
 	// Use this for initialization
