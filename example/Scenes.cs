@@ -114,38 +114,38 @@ public static class Scenes
 		camera.AddComponent<AudioListener>();
 	}
 
-	static EvenButton AddCanvas()
+	static EventButton AddCanvas()
 	{
 		GameObject canvas = Go("Canvas", null);
 		canvas.AddComponent<Canvas>();
-		return canvas.AddComponent<EvenButton>();
+		return canvas.AddComponent<EventButton>();
 	}
 
-	static void SoundButton(EvenButton even)
+	static void SoundButton(EventButton eventButton)
 	{
 		GameObject off = null;
-		off = Pic("Off", Btn("Sound", even.gameObject, () => even.Sound(off)), null, false);
+		off = Pic("Off", Btn("Sound", eventButton.gameObject, () => eventButton.Sound(off)), null, false);
 	}
 
 	static void BuildMain()
 	{
 		AddCamera();
-		EvenButton even = AddCanvas();
-		Btn("Play", even.gameObject, even.SelectLevels);
-		SoundButton(even);
+		EventButton eventButton = AddCanvas();
+		Btn("Play", eventButton.gameObject, eventButton.SelectLevels);
+		SoundButton(eventButton);
 	}
 
 	static void BuildSelect()
 	{
 		AddCamera();
-		EvenButton even = AddCanvas();
-		GameObject pages = Go("Pages", even.gameObject);
+		EventButton eventButton = AddCanvas();
+		GameObject pages = Go("Pages", eventButton.gameObject);
 		pages.transform.localPosition = new Vector3(1300, 0, 0);
 		List<Level> levels = new List<Level>();
 		for (int i = 0; i < weeks.Length; i++)
 		{
 			int num = weeks[i];
-			GameObject button = Btn("Level" + num, pages, () => even.OpenLevel(num));
+			GameObject button = Btn("Level" + num, pages, () => eventButton.OpenLevel(num));
 			button.transform.localPosition = new Vector3(weekPositions[i], 0, 0);
 			GameObject stars = Go("Stars", button);
 			for (int s = 1; s <= 3; s++) Pic("Star" + s, stars, "star", false);
@@ -155,16 +155,16 @@ public static class Scenes
 			if (i > 0) levels[i - 1].nextLevel = levels[i];
 		}
 		Scrolling scrolling = pages.AddComponent<Scrolling>();
-		GameObject points = Go("Points", even.gameObject);
+		GameObject points = Go("Points", eventButton.gameObject);
 		scrolling.navPoints = Enumerable.Range(1, 3).Select(i => Pic("Point" + i, points, i == 1 ? "point_on" : "point_off")).ToArray();
 		scrolling.pointStatuses = new[] { Art("point_off"), Art("point_on") };
-		Btn("Back", even.gameObject, even.MainMenu);
+		Btn("Back", eventButton.gameObject, eventButton.MainMenu);
 	}
 
-	static GameObject Buns(EvenButton even, GameObject table, string name, string bun, string filling, bool animated)
+	static GameObject Buns(EventButton eventButton, GameObject table, string name, string bun, string filling, bool animated)
 	{
 		GameObject buns = null;
-		buns = Btn(name, table, () => even.AddBaguette(buns.transform));
+		buns = Btn(name, table, () => eventButton.AddBaguette(buns.transform));
 		buns.AddComponent<Baguettes>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -205,14 +205,14 @@ public static class Scenes
 		return body;
 	}
 
-	static GameObject EndMenu(EvenButton even, string name)
+	static GameObject EndMenu(EventButton eventButton, string name)
 	{
-		GameObject menu = Go(name, even.gameObject, false);
+		GameObject menu = Go(name, eventButton.gameObject, false);
 		foreach (string label in new[] { "Earned", "Needed", "Total", "DescriptionWin" }) Label(label, menu);
 		Label("NextLevelText", menu, "Next Day");
-		Btn("NextDay", menu, even.StartNextDay);
-		Btn("Levels", menu, even.SelectLevels);
-		Btn("Menu", menu, even.MainMenu);
+		Btn("NextDay", menu, eventButton.StartNextDay);
+		Btn("Levels", menu, eventButton.SelectLevels);
+		Btn("Menu", menu, eventButton.MainMenu);
 		return menu;
 	}
 
@@ -220,21 +220,21 @@ public static class Scenes
 	{
 		AddCamera();
 		Main main = Go("Main", null).AddComponent<Main>();
-		EvenButton even = AddCanvas();
-		GameObject canvas = even.gameObject;
+		EventButton eventButton = AddCanvas();
+		GameObject canvas = eventButton.gameObject;
 		Pic("Background", canvas).AddComponent<BackGrounds>().images = Arts("background", 9);
 		GameObject ambient = Go("Ambient", canvas);
 		ambient.AddComponent<AudioSource>();
 		ambient.AddComponent<Ambient>();
 
 		GameObject table = Go("Table", canvas);
-		GameObject baguettes = Buns(even, table, "Baguettes", "Baguette", "sausage", true);
-		GameObject burgers = Buns(even, table, "Burgers", "Burger", "cutlete", false);
-		Grill(table, "Sausages", "Sausage", "sausage", even.AddSausage);
-		GameObject cutletes = Grill(table, "Cutletes", "Cutlete", "cutlete", even.AddSausage);
-		GameObject onions = Grill(table, "Onions", "Onion", "onion", even.AddOnion);
+		GameObject baguettes = Buns(eventButton, table, "Baguettes", "Baguette", "sausage", true);
+		GameObject burgers = Buns(eventButton, table, "Burgers", "Burger", "cutlete", false);
+		Grill(table, "Sausages", "Sausage", "sausage", eventButton.AddSausage);
+		GameObject cutletes = Grill(table, "Cutletes", "Cutlete", "cutlete", eventButton.AddSausage);
+		GameObject onions = Grill(table, "Onions", "Onion", "onion", eventButton.AddOnion);
 		GameObject potatos = null;
-		potatos = Btn("Potatos", table, () => even.AddPotato(potatos.transform));
+		potatos = Btn("Potatos", table, () => eventButton.AddPotato(potatos.transform));
 		Potatos fryer = Pic("CookingPotato", potatos).AddComponent<Potatos>();
 		fryer.potatos = Enumerable.Range(0, 3).Select(i => Drag("Fries", potatos)).ToArray();
 		GameObject sauces = Go("Sauces", table);
@@ -267,15 +267,15 @@ public static class Scenes
 
 		Label("Timer", canvas, "02:00");
 		foreach (string label in new[] { "Earn", "Goal", "DayNumber" }) Label(label, canvas);
-		Btn("Pause", canvas, even.Pause);
-		SoundButton(even);
+		Btn("Pause", canvas, eventButton.Pause);
+		SoundButton(eventButton);
 		GameObject menuPause = Go("MenuPause", canvas, false);
-		Btn("Resume", menuPause, even.Pause);
-		Btn("Menu", menuPause, even.MainMenu);
+		Btn("Resume", menuPause, eventButton.Pause);
+		Btn("Menu", menuPause, eventButton.MainMenu);
 		main.menuPlay = Go("MenuPlay", canvas);
 		Label("NeededPlay", main.menuPlay);
-		main.menuComplete = EndMenu(even, "MenuComplete");
-		main.menuGameOver = EndMenu(even, "MenuGameOver");
+		main.menuComplete = EndMenu(eventButton, "MenuComplete");
+		main.menuGameOver = EndMenu(eventButton, "MenuGameOver");
 		main.NewIngredient = Pic("NewIngredient", canvas, null, false);
 		main.tipsAlert = Pic("TipsAlert", canvas);
 		main.curtain = Pic("Curtain", canvas, null, false);

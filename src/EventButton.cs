@@ -5,9 +5,9 @@
  */
 using UnityEngine;
 
-public class EvenButton : MonoBehaviour
+public class EventButton : MonoBehaviour
 {
-	public static EvenButton _Instance;
+	public static EventButton _Instance;
 
 	// Use this for initialization
 	void Start ()
