@@ -305,7 +305,7 @@ public class Character : MonoBehaviour, IPointerDownHandler
         while (Smile < smiles.Length)
         {
             mood.sprite = smiles[Smile];
-            yield return new WaitForSeconds(Main._Instance.GetAnrgyTimer());
+            yield return new WaitForSeconds(Main._Instance.GetAngryTimer());
             if (!bubble.activeSelf) yield break;
             if (feeded) feeded = false;
             else

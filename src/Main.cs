@@ -196,7 +196,7 @@ public class Main : MonoBehaviour
 		NewIngredient.SetActive(false);
 	}
 	
-	public int GetAnrgyTimer()
+	public int GetAngryTimer()
 	{
 		return targets[CurrentLevel].angryspeed;
 	}

@@ -72,10 +72,10 @@ public class Sausage : MonoBehaviour
         StartCoroutine(Hidding(sausage.gameObject));
     }
 
-    IEnumerator Hidding(GameObject onion)
+    IEnumerator Hidding(GameObject sausage)
     {
         yield return new WaitForEndOfFrame();
-        onion.SetActive(false);
+        sausage.SetActive(false);
     }
     // Update is called once per frame
 	void Update () 
