@@ -7,7 +7,7 @@ public class Baguette : MonoBehaviour
 
 	void Start ()
 	{
-		sausage = (Sausage)transform.GetComponentsInChildren<Sausage>(true)[0];
+		sausage = transform.GetComponentsInChildren<Sausage>(true)[0];
 	}
 
 	void OnEnable()

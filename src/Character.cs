@@ -15,7 +15,6 @@ public class Character : MonoBehaviour, IPointerDownHandler
 	public GameObject drinkOrder;
 	public GameObject[] potatoOrder = new GameObject[3];
 	private int smile;
-	private Animator HandsControl;
 	private bool feeded;
 	private int[] dest = new int[]{1500, -1500};
 	private GameObject bubble;
@@ -273,7 +272,7 @@ public class Character : MonoBehaviour, IPointerDownHandler
         animation.Play("moving");
         float startTime = Time.time;
         Vector3 startPos = transform.localPosition;
-        Vector3 pos = new Vector3(dest[Random.Range(0, 2)], 6, 0);
+        Vector3 pos = new Vector3(dest[Random.Range(0, dest.Length)], 6, 0);
         float speed = 0.2f;
         if (runOut) speed = 0.5f;
         float distCovered = 0;

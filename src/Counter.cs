@@ -38,7 +38,7 @@ public class Counter : MonoBehaviour
 			int minutes = Mathf.FloorToInt(Main._Instance.TotalTime / 60F);
 			int seconds = Mathf.FloorToInt(Main._Instance.TotalTime - minutes * 60);
 			
-			label.text = string.Empty + string.Format("{0:00}:{1:00}", minutes, seconds);
+			label.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 
 			// This clamps the display at zero and hands over to Main, whose Update moves TimeOver
 			// on to WaitForTips; the state change also ends this loop.

@@ -42,7 +42,7 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 		// swaps to icon at native size and the drink sound plays.
 		var copy = Instantiate(gameObject, Vector3.zero, Quaternion.identity) as GameObject;
 		copy.transform.SetParent(m_DraggingIcon.transform, false);
-		if (eventData.pointerDrag.gameObject.transform.parent.name == "Drinks")
+		if (eventData.pointerDrag.transform.parent.name == "Drinks")
 		{
 			copy.GetComponent<Image>().sprite = icon;
 			copy.GetComponent<Image>().SetNativeSize();
@@ -75,7 +75,6 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 		if (dragOnSurfaces && data.pointerEnter != null && data.pointerEnter.transform as RectTransform != null)
 			m_DraggingPlane = data.pointerEnter.transform as RectTransform;
 
-		var rt = m_DraggingIcon.GetComponent<RectTransform>();
 		Vector3 globalMousePos;
 
 		if (RectTransformUtility.ScreenPointToWorldPointInRectangle(m_DraggingPlane, data.position, data.pressEventCamera, out globalMousePos))
@@ -92,7 +91,7 @@ public class DragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
 
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
-		if (go == null) return (T)null;
+		if (go == null) return null;
 
 		var comp = go.GetComponent<T>();
 

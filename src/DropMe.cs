@@ -25,8 +25,8 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
 		{
 			// When the images aren't set in the inspector, both fall back to the Head image under
 			// the first child, and normalColor is captured so the tint can be undone.
-			containerImage = transform.GetChild(0).transform.Find("Head").GetComponent<Image>();
-			receivingImage = transform.GetChild(0).transform.Find("Head").GetComponent<Image>();
+			containerImage = transform.GetChild(0).Find("Head").GetComponent<Image>();
+			receivingImage = transform.GetChild(0).Find("Head").GetComponent<Image>();
 		}
 		if (containerImage != null)
 			normalColor = containerImage.color;
@@ -38,8 +38,6 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
 
 		if (receivingImage == null)
 			return;
-
-		Sprite dropSprite = GetDropSprite(data);
 
 		StartEvent(data.pointerDrag);
 	}

@@ -135,7 +135,7 @@ public class Main : MonoBehaviour
 			dishes[3].SetActive(true);
 			if (CurrentLevel == 2)
 			{
-				ShowNewIngredient(dishes[3].gameObject.transform.position);
+				ShowNewIngredient(dishes[3].transform.position);
 			}
 		}
 		if (CurrentLevel >= 3)
@@ -143,7 +143,7 @@ public class Main : MonoBehaviour
 			dishes[4].SetActive(true);
 			if (CurrentLevel == 3)
 			{
-				ShowNewIngredient(dishes[4].gameObject.transform.position);
+				ShowNewIngredient(dishes[4].transform.position);
 			}
 
 		}
@@ -152,7 +152,7 @@ public class Main : MonoBehaviour
 			dishes[1].SetActive(true);
 			if (CurrentLevel == 4)
 			{
-				ShowNewIngredient(dishes[1].gameObject.transform.position);
+				ShowNewIngredient(dishes[1].transform.position);
 			}
 			dishes[2].SetActive(true);
 			
@@ -162,7 +162,7 @@ public class Main : MonoBehaviour
 			dishes[6].SetActive(true);
 			if (CurrentLevel == 6)
 			{
-				ShowNewIngredient(dishes[6].gameObject.transform.position);
+				ShowNewIngredient(dishes[6].transform.position);
 			}
 		}
 		if (CurrentLevel >= 8)
@@ -170,7 +170,7 @@ public class Main : MonoBehaviour
 			dishes[7].SetActive(true);
 			if (CurrentLevel == 8)
 			{
-				ShowNewIngredient(dishes[7].gameObject.transform.position);
+				ShowNewIngredient(dishes[7].transform.position);
 			}
 		}
 		if (CurrentLevel >= 11)
@@ -178,7 +178,7 @@ public class Main : MonoBehaviour
 			dishes[5].SetActive(true);
 			if (CurrentLevel == 11)
 			{
-				ShowNewIngredient(dishes[5].gameObject.transform.position);
+				ShowNewIngredient(dishes[5].transform.position);
 			}
 		}
 	}
